@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Collections.Concurrent;
+using System.Net.NetworkInformation;
+using System.Security.Cryptography;
+using Newtonsoft.Json;
+
+namespace HQClient
+{
+    public class HQBattleTimer
+    {
+        int TickDurationInMS { get; set; }
+        List<Tuple<string, int>> attacks;
+        DateTime timeForNextAtk;
+        int attkRound;
+        int curAttk;
+
+        public HQBattleTimer(int numAtkPerRound, int roundDurationInMS, List<Tuple<string, int>> battleSequence)
+        {
+            attkRound = numAtkPerRound;
+            SetRoundDuration(roundDurationInMS);
+            attacks = battleSequence;
+            timeForNextAtk = DateTime.Now;
+        }
+
+        public void SetRoundDuration(int roundDurationInSeconds)
+        {
+            TickDurationInMS = roundDurationInSeconds / attkRound;
+        }
+
+        public Tuple<string, int> ReadyForAttack()
+        {
+            Tuple<string, int> AtkResult = null;
+            if (DateTime.Now > timeForNextAtk)
+            {
+                timeForNextAtk = DateTime.Now.AddMilliseconds(TickDurationInMS);
+                if (attacks.Count > curAttk)
+                {
+                    AtkResult = attacks[curAttk++];
+                }
+            }
+            return AtkResult;
+        }
+    }
+
+    public class HQTextifier
+    {
+        public static string Textify(int value)
+        {
+            string textified = null;
+            double textifyHolder = (double)value;
+
+            if (value >= Int32.MaxValue)
+            {
+                textified = string.Format("LOTS");
+            }
+            else if (value > 999999999)
+            {
+                textifyHolder = textifyHolder / 1000000000;
+                textified = string.Format("{0:0.0}B", textifyHolder);
+            }
+            else if (value > 9999999)
+            {
+                textifyHolder = textifyHolder / 1000000;
+                textified = string.Format("{0:0.0}M", textifyHolder);
+            }
+            else if (value > 9999)
+            {
+                textifyHolder = textifyHolder / 1000;
+                textified = string.Format("{0:0.0}K", textifyHolder);
+            }
+            else
+            {
+                textified = $"{textified}{value}";
+            }
+            return textified;
+        }
+
+        public static string Textify(long value)
+        {
+            string textified = null;
+            double textifyHolder = value;
+
+            if (value > 9999999999999999)
+            {
+                textified = "LOTS";
+            }
+            else if (value > 9999999999999)
+            {
+                textifyHolder = textifyHolder / 1000000000000;
+                textified = string.Format("{0:0.0}T", textifyHolder);
+            }
+            else if (value > 9999999999)
+            {
+                textifyHolder = textifyHolder / 1000000000;
+                textified = string.Format("{0:0.0}B", textifyHolder);
+            }
+            else if (value > 9999999)
+            {
+                textifyHolder = textifyHolder / 1000000;
+                textified = string.Format("{0:0.0}M", textifyHolder);
+            }
+            else if (value > 9999)
+            {
+                textifyHolder = textifyHolder / 1000;
+                textified = string.Format("{0:0.0}K", textifyHolder);
+            }
+            else
+            {
+                textified = $"{textified}{value}";
+            }
+            return textified;
+        }
+    }
+}
