@@ -78,8 +78,7 @@ public class SquadScript : MonoBehaviour
 	// Invite Button
 	void Invite()
 	{
-		// On either outcome the scene reloads and a fresh instance is built, so the ErrorText
-		// change made here does not carry over.
+		// On success the scene reloads with the new member; on failure the error text shows.
 		if (hqreq.InviteToSquad(InviteBox.text))
 		{
 			SceneManager.LoadScene("Squads");
@@ -88,7 +87,6 @@ public class SquadScript : MonoBehaviour
 		else
 		{
 			ErrorText.SetActive(true);
-			SceneManager.LoadScene("Squads");
 		}
 	}
 
@@ -222,7 +220,6 @@ public class SquadScript : MonoBehaviour
 				else
 				{
 					Cost.text = "Cost:" + HQTextifier.Textify(squinfo.SquadCreateCost);
-					GoldWarning.SetActive(false);
 					ConfirmText.color = new Color (0.2f, 0.9f, 0.4f, 1f);
 					Setter(1);
 				}
