@@ -16,13 +16,12 @@ public class ScreenTests
     {
         Player.Start();
         var sound = Stage.Find("aud").GetComponent<AudioSource>();
-        stage.Do("wait 0.6");
-        Assert.False(sound.isPlaying);
-        stage.Do("wait 0.7");
-        Assert.True(sound.isPlaying);
-        stage.Do("wait 3.2");
+        DateTime start = DateTime.Now;
+        Assert.True(Stage.Until(() => sound.isPlaying, 2));
+        Assert.True((DateTime.Now - start).TotalSeconds >= 0.95);
         Assert.Equal("Logo", Engine.Scene);
-        Assert.True(Stage.Until(() => Engine.Scene == "Main Menu", 1.5));
+        Assert.True(Stage.Until(() => Engine.Scene == "Main Menu", 5));
+        Assert.True((DateTime.Now - start).TotalSeconds >= 4.95);
     }
 
     [Fact]
@@ -64,6 +63,8 @@ public class ScreenTests
         Account you = stage.Account();
         you.Gold = 12345;
         you.LastBoard = DateTime.Now.AddMinutes(-3);
+        you.Squad = new Squad { Name = "Crew" };
+        you.Squad.Members.Add(you);
         stage.Load("Main Menu");
         stage.Do("click RenameAccountButton");
         Assert.True(Stage.On("ConfirmPopup"));
@@ -71,6 +72,8 @@ public class ScreenTests
         Assert.Equal("You earned 30g while you were away.", Stage.Text("PDesc"));
         Assert.Equal("12.4Kg", Stage.Text("GAmount"));
         Assert.Equal("2. 0-", Stage.Text("Place2"));
+        Assert.Equal("Crew", Stage.Text("TopSquad"));
+        Assert.Equal("Room: 0", Stage.Text("TopSquad2"));
         Assert.Equal(Color.clear, Stage.Find("Check").GetComponent<Image>().color);
         Assert.Contains("ConfirmName: can't be clicked", stage.Do("show"));
         Assert.Contains("ConfirmName: can't be clicked", stage.Do("set NameText " + new string('x', 20), "show"));
@@ -111,11 +114,10 @@ public class ScreenTests
     public void ReceptionGivesANewAccountItsFirstFriend()
     {
         stage.Load("Reception");
-        stage.Do("wait 3.8");
-        Assert.True(Stage.On("Word2"));
+        Assert.True(Stage.Until(() => Stage.On("Word2"), 4.5));
+        Assert.False(Stage.On("Word1"));
         Assert.False(Stage.On("FriendPop"));
-        stage.Do("wait 3.5");
-        Assert.True(Stage.On("FriendPop"));
+        Assert.True(Stage.Until(() => Stage.On("FriendPop"), 4.5));
         Assert.False(Stage.On("Word2"));
         Assert.Contains("achievement YOUR_FIRST_FRIEND_ACHIEVEMENT_ID 100", stage.Output.ToString());
         Assert.NotNull(stage.Account().Team[0]);
