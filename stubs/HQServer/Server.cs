@@ -199,6 +199,8 @@ namespace HQServer
         static int Health(Friend f) => 20 * f.Star + 10 * f.Level;
         static int Tuition(Friend f) => 10 * f.Star * f.Level;
         static bool Graduated(Friend f) => f.Level >= 10 * f.Star;
+        static bool CanUseTuition(Account a, Friend f) => !Graduated(f) && a.Gold >= Tuition(f);
+        static long GoldReturned(Friend f) => 10L * f.Star * f.Level;
         static long GoldToPromote(Friend f) => 100L * f.Star;
         static long GoldToAutoPromote(Friend f) => 500L * f.Star;
 
@@ -269,7 +271,7 @@ namespace HQServer
                 int n = Slot(args[1], args);
                 if (a.Team[n] != null)
                 {
-                    a.Gold += 10L * a.Team[n].Star * a.Team[n].Level;
+                    a.Gold += GoldReturned(a.Team[n]);
                     a.Team[n] = null;
                     Compact(a.Team);
                 }
@@ -279,7 +281,7 @@ namespace HQServer
                 throw Bad(args);
             }
             info.Gold = a.Gold;
-            Fill(info, "Friend", a.Team.Select(f => f == null ? null : new Buddy { Name = f.Name, Star = f.Star, Level = f.Level, GoldReturned = 10L * f.Star * f.Level }));
+            Fill(info, "Friend", a.Team.Select(f => f == null ? null : new Buddy { Name = f.Name, Star = f.Star, Level = f.Level, GoldReturned = GoldReturned(f) }));
             return info;
         }
 
@@ -288,7 +290,7 @@ namespace HQServer
             if (args.Length == 2)
             {
                 Friend f = a.Team[Slot(args[1], args)];
-                if (f != null && !Graduated(f) && a.Gold >= Tuition(f))
+                if (f != null && CanUseTuition(a, f))
                 {
                     a.Gold -= Tuition(f);
                     f.Level++;
@@ -303,7 +305,7 @@ namespace HQServer
             Fill(info, "Friend", a.Team.Select(f => f == null ? null : new UniversityChar
             {
                 Name = f.Name, Star = f.Star, Level = f.Level, Dmg = Dmg(f), Arm = Arm(f), Sft = Sft(f), Health = Health(f),
-                Tuition = Tuition(f), Graduated = Graduated(f), CanUseTuition = !Graduated(f) && a.Gold >= Tuition(f),
+                Tuition = Tuition(f), Graduated = Graduated(f), CanUseTuition = CanUseTuition(a, f),
             }));
             return info;
         }
