@@ -121,14 +121,16 @@ public class ClientTests
         Assert.Null(info.LeaderBoardYou.Name);
         Assert.NotNull(info.LeaderBoard3);
 
-        info = client.RenameAccount("Ann");
+        // A quote and a letter outside ASCII reach the server as typed.
+        string name = "Zoë \"Ann\"";
+        info = client.RenameAccount(name);
         Assert.False(info.CanRename);
-        Assert.Equal("Ann", info.LeaderBoard1.Name);
-        Assert.Equal("Ann", client.RenameAccount("Zed").LeaderBoardYou.Name);
+        Assert.Equal(name, info.LeaderBoard1.Name);
+        Assert.Equal(name, client.RenameAccount("Zed").LeaderBoardYou.Name);
 
         client.UpdateAccount("player-1");
         Assert.True(stage.Client().SameAccount("player-1"));
-        Assert.Equal("Ann", client.LeaderBoardInfo().LeaderBoardYou.Name);
+        Assert.Equal(name, client.LeaderBoardInfo().LeaderBoardYou.Name);
         Assert.Equal("Bob", Stage.Server.Accounts["player-1"].Team[0].Name);
         Assert.False(Stage.Server.Accounts.ContainsKey(stage.Id));
     }
@@ -219,18 +221,19 @@ public class ClientTests
         leader.MaxRoom = Server.MinRoomToSquad;
         leader.Gold = Server.SquadCreateCost;
         HQRequest client = stage.Client();
-        SquadInfo info = client.CreateSquad("Crew");
-        Assert.Equal("Crew", info.SquadName);
+        string name = "Zoë's \"Crew\"";
+        SquadInfo info = client.CreateSquad(name);
+        Assert.Equal(name, info.SquadName);
         Assert.True(info.Member1.Leader);
         Assert.Equal(0, info.Gold);
 
         HQRequest joiner = stage.Client("joiner");
         string code = joiner.LookForSquad().LookingCode;
         Assert.Matches("^[A-Z]+$", code);
-        Assert.False(client.InviteToSquad("WRONG"));
+        Assert.False(client.InviteToSquad("\"WRONG\""));
         Assert.True(client.InviteToSquad(code.ToLower()));
         Assert.False(joiner.GetSquadMember("2").Leader);
-        Assert.Equal("Crew", joiner.GetSquadInfo().SquadName);
+        Assert.Equal(name, joiner.GetSquadInfo().SquadName);
 
         Assert.Equal("Bob", client.AddFriend1ToSquad().Member1.FriendName);
         info = client.AddTreeFriend1ToSquad();

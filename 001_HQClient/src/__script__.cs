@@ -222,7 +222,7 @@ namespace HQClient
 
         public LeaderBoardInfo RenameAccount(string newName)
         {
-            string response = CallRestMethod(confInfo.ServerUrl + "/leaderboard", "\"" + confInfo.AccountName + ";" + newName + "\"");
+            string response = CallRestMethod(confInfo.ServerUrl + "/leaderboard", JsonConvert.SerializeObject(confInfo.AccountName + ";" + newName));
             var boards = JsonConvert.DeserializeObject<LeaderBoardInfo>(response);
             return boards;
         }
@@ -376,14 +376,14 @@ namespace HQClient
 
         public bool InviteToSquad(string inviteCode)
         {
-            string response = CallRestMethod(confInfo.ServerUrl + "/squad", "\"" + confInfo.AccountName + ";invite;" + inviteCode.ToUpper() + "\"");
+            string response = CallRestMethod(confInfo.ServerUrl + "/squad", JsonConvert.SerializeObject(confInfo.AccountName + ";invite;" + inviteCode.ToUpper()));
             var successInvite = JsonConvert.DeserializeObject<bool>(response);
             return successInvite;
         }
 
         public SquadInfo CreateSquad(string squadName)
         {
-            string response = CallRestMethod(confInfo.ServerUrl + "/squad", "\"" + confInfo.AccountName + ";create;" + squadName + "\"");
+            string response = CallRestMethod(confInfo.ServerUrl + "/squad", JsonConvert.SerializeObject(confInfo.AccountName + ";create;" + squadName));
             var squad = JsonConvert.DeserializeObject<SquadInfo>(response);
             return squad;
         }
@@ -551,7 +551,7 @@ namespace HQClient
             webrequest.ContentType = "application/json";
             if (postData.Length > 0)
             {
-                byte[] buffer = new ASCIIEncoding().GetBytes(postData);
+                byte[] buffer = new UTF8Encoding().GetBytes(postData);
                 webrequest.ContentLength = buffer.Length;
 
                 using (var reqStream = webrequest.GetRequestStream())
