@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using HQServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -262,6 +263,14 @@ public class ScreenTests
         Assert.Equal(0, Bar("EnemyHealth").value);
         Assert.Equal("         -", Stage.Text("EnemyHealth.H_number"));
         Assert.StartsWith("HP ", Stage.Text("H_number"));
+        // Quick hits float one damage text each, not copies of the texts still floating.
+        var raid = Stage.Find("Raid").GetComponent<RaidReturn>();
+        int floating = Engine.Objects.Count(o => o.name.StartsWith("TxtToBeFloated"));
+        raid.EnemyHit(0);
+        raid.EnemyHit(0);
+        raid.FriendHit(0);
+        raid.FriendHit(0);
+        Assert.Equal(floating + 4, Engine.Objects.Count(o => o.name.StartsWith("TxtToBeFloated")));
         Assert.True(Stage.Until(() => Stage.Text("RoomNumber") == "Room: 2", 4));
         Assert.True(Stage.Until(() => Stage.Text("GoldAmount") == "50g", 2));
         Assert.True(Stage.Until(() => Stage.On("GameOverBar"), 4));

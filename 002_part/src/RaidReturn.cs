@@ -265,9 +265,10 @@ public class RaidReturn : MonoBehaviour
 
     void InitFloatTxt(string dmgtxt)
     {
-        // The copy is parented to the template so it appears at the template's spot. It is
-        // destroyed after 2 seconds, so hits can stack without piling up.
-        GameObject dmgText = Instantiate(TxtToBeFloated, TxtToBeFloated.transform);
+        // The copy is parented beside the template so it appears at the template's spot without
+        // copying the texts still floating. It is destroyed after 2 seconds, so hits can stack
+        // without piling up.
+        GameObject dmgText = Instantiate(TxtToBeFloated, TxtToBeFloated.transform.parent);
         dmgText.GetComponent<Text>().text = "-" + dmgtxt;
         Destroy(dmgText, 2f);
     }
@@ -284,7 +285,7 @@ public class RaidReturn : MonoBehaviour
 
     void InitFloatTxt2(string dmgtxt)
     {
-        GameObject dmgText = Instantiate(TxtToBeFloated2, TxtToBeFloated2.transform);
+        GameObject dmgText = Instantiate(TxtToBeFloated2, TxtToBeFloated2.transform.parent);
         dmgText.GetComponent<Text>().text = "-" + dmgtxt;
         Destroy(dmgText, 2f);
     }

@@ -317,9 +317,9 @@ public class StatReturn : MonoBehaviour
     }
     void InitFloatTxt(string dmgtxt)
     {
-        // The copy is parented under the template itself, so it inherits the template's transform.
-        // It is removed after 2 seconds.
-        GameObject go = Instantiate<GameObject>(TxtToBeFloated, TxtToBeFloated.transform);
+        // The copy is parented beside the template, so it takes the template's place without
+        // copying the texts still floating. It is removed after 2 seconds.
+        GameObject go = Instantiate<GameObject>(TxtToBeFloated, TxtToBeFloated.transform.parent);
         go.GetComponent<Text>().text = "-" + dmgtxt;
         Destroy(go, 2f);
     }
@@ -331,7 +331,7 @@ public class StatReturn : MonoBehaviour
     }
     void InitFloatTxt2(string dmgtxt)
     {
-        GameObject go = Instantiate<GameObject>(TxtToBeFloated2, TxtToBeFloated2.transform);
+        GameObject go = Instantiate<GameObject>(TxtToBeFloated2, TxtToBeFloated2.transform.parent);
         go.GetComponent<Text>().text = "-" + dmgtxt;
         Destroy(go, 2f);
     }

@@ -143,16 +143,22 @@ namespace UnityEngine
     {
         public string name { get; set; }
 
-        /// <summary>Copies a GameObject with copies of its components.</summary>
+        /// <summary>Copies a GameObject with copies of its components and of its children, under the parent given.</summary>
         public static T Instantiate<T>(T template, Transform parent = null) where T : Object
         {
             var original = template as GameObject;
+            var children = Engine.Objects.Where(o => o.transform.parent == original.transform).ToList();
             var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
             copy.SetActive(original.activeSelf);
             copy.transform.position = original.transform.position;
+            copy.transform.parent = parent;
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
                 copy.components.Add(c.CopyTo(copy));
+            }
+            foreach (GameObject child in children)
+            {
+                Instantiate(child, copy.transform);
             }
             return copy as T;
         }
@@ -265,6 +271,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position { get; set; }
+        public Transform parent { get; set; }
     }
 
     public class Behaviour : Component
