@@ -128,12 +128,13 @@ public class ScreenTests
     public void ReceptionSendsYouOnToTheBuddyBenchOrTheTreehouse()
     {
         Account you = stage.Account(Stage.Friend("Bob"));
+        you.Tree[0] = Stage.Friend("Ann");
         you.Gold = Server.GoldToSummon;
         stage.Load("Reception");
         Assert.Contains("Main Menu: can be clicked", stage.Do("show"));
         Assert.Equal("BuddyBench", Engine.Scene);
 
-        you.Tree[0] = Stage.Friend("Ann");
+        you.Gold = 0;
         stage.Load("Reception");
         stage.Do("show");
         Assert.Equal("TreeHouse", Engine.Scene);

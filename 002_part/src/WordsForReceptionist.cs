@@ -26,11 +26,11 @@ public class WordsForReceptionist : MonoBehaviour {
 		//check to see if you have enough gold to make a call to summon a player
 		// if you do, send it to Buddy Bench!
 		BuddyBenchInfo bnftest = hqreq.GetBuddyBenchInfo ();
-		// When there is enough gold to summon, LoadScene is called, but Start keeps running, so
-		// the treehouse check and a possible free summon still happen in this frame before the
-		// scene changes.
+		// LoadScene only takes effect later, so Start returns here: no treehouse check and no free
+		// summon follow.
 		if (bnftest.Gold >= bnftest.GoldToSummon) {
 			SceneManager.LoadScene ("BuddyBench");
+			return;
 		}
 
 		//checks to see if anyone if senstored in the treehouse, if anyone is it will send you to the treehouse
