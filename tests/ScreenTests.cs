@@ -206,6 +206,7 @@ public class ScreenTests
         stage.Load("Squads");
         Assert.Contains("CreateConfirm: can't be clicked", stage.Do("show"));
         Assert.True(Stage.On("GoldWarning"));
+        Assert.Equal(new Color(0.1f, 0.7f, 0.2f, 0.8f), Stage.Find("ConfirmText").GetComponent<Text>().color);
         stage.Do("click FindBTN");
         Assert.True(Stage.On("LookingMenu"));
         Assert.EndsWith(": " + you.LookingCode, Stage.Text("DescCode"));

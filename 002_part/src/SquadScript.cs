@@ -220,7 +220,11 @@ public class SquadScript : MonoBehaviour
 				else
 				{
 					Cost.text = "Cost:" + HQTextifier.Textify(squinfo.SquadCreateCost);
-					ConfirmText.color = new Color (0.2f, 0.9f, 0.4f, 1f);
+					// Styled as usable only with gold enough to create the squad.
+					if (squinfo.Gold >= squinfo.SquadCreateCost)
+					{
+						ConfirmText.color = new Color (0.2f, 0.9f, 0.4f, 1f);
+					}
 					Setter(1);
 				}
 				// Removing first prevents duplicate listeners when Updater is called again;
