@@ -56,6 +56,8 @@ public class Sacrifice : MonoBehaviour {
     Color disabledColor;
     Color enabledColor;
     string untaggedTag;
+    // What promoting the picked executioner costs, shown again when a fodder is picked.
+    long promoteeCost;
 
     // Use this for initialization
     void Start () 
@@ -105,6 +107,7 @@ public class Sacrifice : MonoBehaviour {
         RenderInfo(info);
 
         Percent.value = info.Friend1.PromoPercent;
+        promoteeCost = info.Friend1.GoldToPromote;
 
         // A non-empty text at this point means an auto sacrifice offer is on show, and that offer
         // takes priority over the plain cost.
@@ -117,6 +120,7 @@ public class Sacrifice : MonoBehaviour {
 
         RenderInfo(info);
         Percent.value = info.Friend2.PromoPercent;
+        promoteeCost = info.Friend2.GoldToPromote;
         if (CostText.text == string.Empty)
             CostText.text = "Cost: " + HQTextifier.Textify(info.Friend2.GoldToPromote) + "g";
     }
@@ -126,6 +130,7 @@ public class Sacrifice : MonoBehaviour {
 
         RenderInfo(info);
         Percent.value = info.Friend3.PromoPercent;
+        promoteeCost = info.Friend3.GoldToPromote;
         if (CostText.text == string.Empty)
             CostText.text = "Cost: " + HQTextifier.Textify(info.Friend3.GoldToPromote) + "g";
     }
@@ -135,6 +140,7 @@ public class Sacrifice : MonoBehaviour {
 
         RenderInfo(info);
         Percent.value = info.Friend4.PromoPercent;
+        promoteeCost = info.Friend4.GoldToPromote;
         if (CostText.text == string.Empty)
             CostText.text = "Cost: " + HQTextifier.Textify(info.Friend4.GoldToPromote) + "g";
     }
@@ -149,14 +155,13 @@ public class Sacrifice : MonoBehaviour {
     {
         SacrificedStar.sprite = FodderStar1.GetComponent<Image>().sprite;
         SacrificedPerson.sprite = Fodder1.GetComponent<Image>().sprite;
+        SacrificedPerson.color = enabledColor;
 
         // Text here means a promotee was chosen, so the auto sacrifice notice is swapped for the
         // cost of the normal promotion.
         if (CostText.text != string.Empty)
         {
-            PromotionInfo info = hqReq.GetPromoteFodderInfo(HQRequest.FRIEND1);
-
-            CostText.text = "Cost: " + HQTextifier.Textify(info.Friend1.GoldToPromote) + "g";
+            CostText.text = "Cost: " + HQTextifier.Textify(promoteeCost) + "g";
 
                 SacableText.SetActive(false);
         }
@@ -167,12 +172,11 @@ public class Sacrifice : MonoBehaviour {
     {
         SacrificedStar.sprite = FodderStar2.GetComponent<Image>().sprite;
         SacrificedPerson.sprite = Fodder2.GetComponent<Image>().sprite;
+        SacrificedPerson.color = enabledColor;
 
         if (CostText.text != string.Empty)
         {
-            PromotionInfo info = hqReq.GetPromoteFodderInfo(HQRequest.FRIEND2);
-
-            CostText.text = "Cost: " + HQTextifier.Textify(info.Friend2.GoldToPromote) + "g";
+            CostText.text = "Cost: " + HQTextifier.Textify(promoteeCost) + "g";
 
             SacableText.SetActive(false);
         }
@@ -183,12 +187,11 @@ public class Sacrifice : MonoBehaviour {
     {
         SacrificedStar.sprite = FodderStar3.GetComponent<Image>().sprite;
         SacrificedPerson.sprite = Fodder3.GetComponent<Image>().sprite;
+        SacrificedPerson.color = enabledColor;
 
         if (CostText.text != string.Empty)
         {
-            PromotionInfo info = hqReq.GetPromoteFodderInfo(HQRequest.FRIEND3);
-
-            CostText.text = "Cost: " + HQTextifier.Textify(info.Friend3.GoldToPromote) + "g";
+            CostText.text = "Cost: " + HQTextifier.Textify(promoteeCost) + "g";
 
             SacableText.SetActive(false);
         }
@@ -199,12 +202,11 @@ public class Sacrifice : MonoBehaviour {
     {
         SacrificedStar.sprite = FodderStar4.GetComponent<Image>().sprite;
         SacrificedPerson.sprite = Fodder4.GetComponent<Image>().sprite;
+        SacrificedPerson.color = enabledColor;
 
         if (CostText.text != string.Empty)
         {
-            PromotionInfo info = hqReq.GetPromoteFodderInfo(HQRequest.FRIEND4);
-
-            CostText.text = "Cost: " + HQTextifier.Textify(info.Friend4.GoldToPromote) + "g";
+            CostText.text = "Cost: " + HQTextifier.Textify(promoteeCost) + "g";
 
             SacableText.SetActive(false);
         }
@@ -270,6 +272,7 @@ public class Sacrifice : MonoBehaviour {
         {
             Executioner.GetComponent<Image>().sprite = Resources.Load<Sprite>("Friends/" + info.Promotee.Name);
             ExecutionerStar.GetComponent<Image>().sprite = Resources.Load<Sprite>("Stars/" + info.Promotee.Star + " Star");
+            Executioner.color = enabledColor;
 
             // With auto promotion open, sacrificing is allowed without fodder, so the button is
             // enabled here. ClearSacrifice is skipped on this path, which keeps any chosen fodder.
