@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine, not the engine: only the members that the game's scripts in
-// 002_part/src call, and a plain frame loop (Engine) that a player program such as example/ drives.
+// Assembly-CSharp/src call, and a plain frame loop (Engine) that a player program such as example/
+// drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -428,7 +429,7 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
     }
 
-    /// <summary>Reads the art that 002_part/Resources puts beside the build.</summary>
+    /// <summary>Reads the art that Assembly-CSharp/Resources puts beside the build.</summary>
     public static class Resources
     {
         static string Folder(string path)
