@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Collections.Concurrent;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
-using Newtonsoft.Json;
 
 namespace HQClient
 {

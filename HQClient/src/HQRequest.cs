@@ -1,11 +1,7 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.IO;
-using System.Collections.Concurrent;
 using System.Net;
-using System.Net.NetworkInformation;
 using System.Text;
-using System.Security.Cryptography;
 using Newtonsoft.Json;
 
 namespace HQClient

@@ -1,9 +1,3 @@
-using System.Runtime.CompilerServices;
-using System.Collections.Concurrent;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
-using Newtonsoft.Json;
-
 namespace HQClient
 {
     public class LeaderAccount
