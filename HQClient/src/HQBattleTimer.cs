@@ -19,9 +19,9 @@ namespace HQClient
             timeForNextAtk = DateTime.Now;
         }
 
-        public void SetRoundDuration(int roundDurationInSeconds)
+        public void SetRoundDuration(int roundDurationInMS)
         {
-            TickDurationInMS = roundDurationInSeconds / attkRound;
+            TickDurationInMS = roundDurationInMS / attkRound;
         }
 
         public Tuple<string, int> ReadyForAttack()

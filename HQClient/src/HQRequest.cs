@@ -269,8 +269,8 @@ namespace HQClient
         public BuddyBenchInfo GetBuddyBenchInfo()
         {
             string response = CallRestMethod(confInfo.ServerUrl + "/buddybench", "\"" + confInfo.AccountName + "\"");
-            var tuitionInf = JsonConvert.DeserializeObject<BuddyBenchInfo>(response);
-            return tuitionInf;
+            var benchInf = JsonConvert.DeserializeObject<BuddyBenchInfo>(response);
+            return benchInf;
         }
 
         public BuddyBenchInfo FreeSummon()
@@ -306,9 +306,9 @@ namespace HQClient
         BuddyBenchInfo BuddyBenchRequest(string friend)
         {
             string response = CallRestMethod(confInfo.ServerUrl + "/buddybench", "\"" + confInfo.AccountName + ";" + friend + "\"");
-            var bblevelInf = JsonConvert.DeserializeObject<BuddyBenchInfo>(response);
+            var benchInf = JsonConvert.DeserializeObject<BuddyBenchInfo>(response);
 
-            return bblevelInf;
+            return benchInf;
         }
 
 
@@ -558,8 +558,7 @@ namespace HQClient
 
             using (HttpWebResponse webresponse = (HttpWebResponse)webrequest.GetResponse())
             {
-                Encoding enc = System.Text.Encoding.GetEncoding("utf-8");
-                StreamReader loResponseStream = new StreamReader(webresponse.GetResponseStream(), enc);
+                StreamReader loResponseStream = new StreamReader(webresponse.GetResponseStream(), Encoding.UTF8);
                 result = loResponseStream.ReadToEnd();
             }
             return result;

@@ -7,11 +7,11 @@ namespace HQClient
         public static string Textify(int value)
         {
             string textified = null;
-            double textifyHolder = (double)value;
+            double textifyHolder = value;
 
             if (value >= Int32.MaxValue)
             {
-                textified = string.Format("LOTS");
+                textified = "LOTS";
             }
             else if (value > 999999999)
             {
@@ -30,7 +30,7 @@ namespace HQClient
             }
             else
             {
-                textified = $"{textified}{value}";
+                textified = value.ToString();
             }
             return textified;
         }
@@ -66,7 +66,7 @@ namespace HQClient
             }
             else
             {
-                textified = $"{textified}{value}";
+                textified = value.ToString();
             }
             return textified;
         }
