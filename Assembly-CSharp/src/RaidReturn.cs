@@ -63,7 +63,7 @@ public class RaidReturn : MonoBehaviour
     public GameObject Background;
     public bool WhitchClip;
     Sprite[] Backgrounds;
-    int i;
+    int backgroundIndex;
 
     void Start()
     {
@@ -191,9 +191,9 @@ public class RaidReturn : MonoBehaviour
         // The index is incremented before use and wraps to 0. With three backgrounds, successive
         // rooms show 1, 2, 0, 1 and so on. The very first room never starts at index 0 unless
         // there is only one background.
-        if (++i == Backgrounds.Length)
-        { i = 0; }
-        Background.GetComponent<SpriteRenderer>().sprite = Backgrounds[i];
+        if (++backgroundIndex == Backgrounds.Length)
+        { backgroundIndex = 0; }
+        Background.GetComponent<SpriteRenderer>().sprite = Backgrounds[backgroundIndex];
 
         UpdateFriends();
         UpdateEnemies();
@@ -312,7 +312,7 @@ public class RaidReturn : MonoBehaviour
     IEnumerator FriendVFX()
     {
         // The shake runs on every enemy hit, even when the blood effect is already showing.
-        StartCoroutine((Shaker()));
+        StartCoroutine(Shaker());
         if (!fblood)
         {
             fblood = true;
@@ -356,90 +356,90 @@ public class RaidReturn : MonoBehaviour
         int totalFriends = (HQRequest.CurrentRoom.Friend1 == null ? 0 : 1) + (HQRequest.CurrentRoom.Friend2 == null ? 0 : 1)
             + (HQRequest.CurrentRoom.Friend3 == null ? 0 : 1) + (HQRequest.CurrentRoom.Friend4 == null ? 0 : 1);
 
-        Sprite s = null;
-        Sprite z = null;
+        Sprite artSprite = null;
+        Sprite starSprite = null;
 
         switch (totalFriends)
         {
             case 1:
                 // Star sprites are loaded by count, for example "Stars/3 Star".
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = z;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
                 // z is set to 0 so every portrait shares one depth, whatever the anchor's own z.
                 F1_Art.transform.position = new Vector3(F1_Pos.transform.position.x
                     , F1_Pos.transform.position.y
                     , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 break;
             // Layouts of two, three and four heroes all put the first two at F2_1Pos and F2_2Pos.
             // Only the third and fourth anchors differ between the three-hero and four-hero cases.
             case 2:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x
                 , F2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x
                 , F2_2Pos.transform.position.y
                 , 0);
                 break;
             case 3:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
-                StarF3.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
+                StarF3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x
                 , F2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x
                 , F2_2Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
-                F3_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
+                F3_Art.GetComponent<Image>().sprite = artSprite;
                 F3_Art.transform.position = new Vector3(F3_1Pos.transform.position.x
                 , F3_1Pos.transform.position.y
                 , 0);
                 break;
             case 4:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
-                StarF3.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend4.Star + " Star");
-                StarF4.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
+                StarF3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend4.Star + " Star");
+                StarF4.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x
                 , F2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x
                 , F2_2Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
-                F3_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
+                F3_Art.GetComponent<Image>().sprite = artSprite;
                 // With four heroes, the third portrait moves to F4_3Pos instead of F3_1Pos.
                 F3_Art.transform.position = new Vector3(F4_3Pos.transform.position.x
                 , F4_3Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend4.Name);
-                F4_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend4.Name);
+                F4_Art.GetComponent<Image>().sprite = artSprite;
                 F4_Art.transform.position = new Vector3(F4_4Pos.transform.position.x
                 , F4_4Pos.transform.position.y
                 , 0);
@@ -453,88 +453,88 @@ public class RaidReturn : MonoBehaviour
     /// </summary>
     private void UpdateEnemies()
     {
-        Sprite z = null;
-        Sprite s = null;
+        Sprite starSprite = null;
+        Sprite artSprite = null;
         int totalEnemies = (HQRequest.CurrentRoom.Enemy1 == null ? 0 : 1) + (HQRequest.CurrentRoom.Enemy2 == null ? 0 : 1)
             + (HQRequest.CurrentRoom.Enemy3 == null ? 0 : 1) + (HQRequest.CurrentRoom.Enemy4 == null ? 0 : 1);
 
         switch (totalEnemies)
         {
             case 1:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = z;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
                 E1_Art.transform.position = new Vector3(E1_Pos.transform.position.x
                     , E1_Pos.transform.position.y
                     , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 break;
             case 2:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x
                 , E2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x
                 , E2_2Pos.transform.position.y
                 , 0);
                 break;
             case 3:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
-                StarE3.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
+                StarE3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x
                 , E2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x
                 , E2_2Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
-                E3_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
+                E3_Art.GetComponent<Image>().sprite = artSprite;
                 E3_Art.transform.position = new Vector3(E3_1Pos.transform.position.x
                 , E3_1Pos.transform.position.y
                 , 0);
                 break;
             case 4:
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
-                StarE3.GetComponent<SpriteRenderer>().sprite = z;
-                z = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy4.Star + " Star");
-                StarE4.GetComponent<SpriteRenderer>().sprite = z;
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = s;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
+                StarE3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy4.Star + " Star");
+                StarE4.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x
                 , E2_1Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x
                 , E2_2Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
-                E3_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
+                E3_Art.GetComponent<Image>().sprite = artSprite;
                 // With four enemies, the third portrait moves to E4_3Pos instead of E3_1Pos.
                 E3_Art.transform.position = new Vector3(E4_3Pos.transform.position.x
                 , E4_3Pos.transform.position.y
                 , 0);
-                s = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy4.Name);
-                E4_Art.GetComponent<Image>().sprite = s;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy4.Name);
+                E4_Art.GetComponent<Image>().sprite = artSprite;
                 E4_Art.transform.position = new Vector3(E4_4Pos.transform.position.x
                 , E4_4Pos.transform.position.y
                 , 0);

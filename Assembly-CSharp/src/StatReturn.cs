@@ -111,7 +111,7 @@ public class StatReturn : MonoBehaviour
     public GameObject Background;
     public bool WhitchClip;
     Sprite[] Backgrounds;
-    int i;
+    int backgroundIndex;
     /// <summary>
     /// All art is parked at this point to hide it, rather than being deactivated.
     /// </summary>
@@ -242,11 +242,11 @@ public class StatReturn : MonoBehaviour
         // The index is advanced before it is used, so the first room shows background 1, not 0,
         // and later rooms cycle through them in turn. This needs at least one sprite in
         // Resources/Backgrounds, or indexing fails.
-        if (++i == Backgrounds.Length)
+        if (++backgroundIndex == Backgrounds.Length)
         {
-            i = 0;
+            backgroundIndex = 0;
         }
-        Background.GetComponent<SpriteRenderer>().sprite = Backgrounds[i];
+        Background.GetComponent<SpriteRenderer>().sprite = Backgrounds[backgroundIndex];
 
         UpdateFriends();
         UpdateEnemies();
@@ -319,9 +319,9 @@ public class StatReturn : MonoBehaviour
     {
         // The copy is parented beside the template, so it takes the template's place without
         // copying the texts still floating. It is removed after 2 seconds.
-        GameObject go = Instantiate<GameObject>(TxtToBeFloated, TxtToBeFloated.transform.parent);
-        go.GetComponent<Text>().text = "-" + dmgtxt;
-        Destroy(go, 2f);
+        GameObject dmgText = Instantiate<GameObject>(TxtToBeFloated, TxtToBeFloated.transform.parent);
+        dmgText.GetComponent<Text>().text = "-" + dmgtxt;
+        Destroy(dmgText, 2f);
     }
     public void FriendHit(float dmg)
     {
@@ -331,9 +331,9 @@ public class StatReturn : MonoBehaviour
     }
     void InitFloatTxt2(string dmgtxt)
     {
-        GameObject go = Instantiate<GameObject>(TxtToBeFloated2, TxtToBeFloated2.transform.parent);
-        go.GetComponent<Text>().text = "-" + dmgtxt;
-        Destroy(go, 2f);
+        GameObject dmgText = Instantiate<GameObject>(TxtToBeFloated2, TxtToBeFloated2.transform.parent);
+        dmgText.GetComponent<Text>().text = "-" + dmgtxt;
+        Destroy(dmgText, 2f);
     }
 
     /// <summary>
@@ -397,136 +397,136 @@ public class StatReturn : MonoBehaviour
     {
         // Counting the non-null slots assumes they are filled from slot 1 upward. A gap, such as
         // slot 2 empty with slot 3 filled, would dereference a null slot.
-        int x = (HQRequest.CurrentRoom.Friend1 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend2 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend3 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend4 != null ? 1 : 0);
-        Sprite canvasElement = null, InGameArt = null;
+        int totalFriends = (HQRequest.CurrentRoom.Friend1 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend2 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend3 != null ? 1 : 0) + (HQRequest.CurrentRoom.Friend4 != null ? 1 : 0);
+        Sprite artSprite = null, starSprite = null;
         // A lone friend stands at its own centre mark. Two or more reuse the same pair of marks
         // for the first two, and the third and fourth take marks that depend on the team size.
-        switch (x)
+        switch (totalFriends)
         {
             case 1:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = InGameArt;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
                 F1_Art.transform.position = new Vector3(F1_Pos.transform.position.x, F1_Pos.transform.position.y, 0f);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 break;
             case 2:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x, F2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x, F2_2Pos.transform.position.y, 0);
                 break;
             case 3:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
-                StarF3.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
+                StarF3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x, F2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x, F2_2Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
-                F3_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
+                F3_Art.GetComponent<Image>().sprite = artSprite;
                 F3_Art.transform.position = new Vector3(F3_1Pos.transform.position.x, F3_1Pos.transform.position.y, 0);
                 break;
             case 4:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
-                StarF1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
-                StarF2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
-                StarF3.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend4.Star + " Star");
-                StarF4.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
-                F1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend1.Star + " Star");
+                StarF1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend2.Star + " Star");
+                StarF2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend3.Star + " Star");
+                StarF3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Friend4.Star + " Star");
+                StarF4.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend1.Name);
+                F1_Art.GetComponent<Image>().sprite = artSprite;
                 F1_Art.transform.position = new Vector3(F2_1Pos.transform.position.x, F2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
-                F2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend2.Name);
+                F2_Art.GetComponent<Image>().sprite = artSprite;
                 F2_Art.transform.position = new Vector3(F2_2Pos.transform.position.x, F2_2Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
-                F3_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend3.Name);
+                F3_Art.GetComponent<Image>().sprite = artSprite;
                 F3_Art.transform.position = new Vector3(F4_3Pos.transform.position.x, F4_3Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend4.Name);
-                F4_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Friends/" + HQRequest.CurrentRoom.Friend4.Name);
+                F4_Art.GetComponent<Image>().sprite = artSprite;
                 F4_Art.transform.position = new Vector3(F4_4Pos.transform.position.x, F4_4Pos.transform.position.y, 0);
                 break;
         }
     }
     void UpdateEnemies()
     {
-        Sprite canvasElement = null, InGameArt = null;
+        Sprite artSprite = null, starSprite = null;
         // This uses the same fill-from-slot-1 rule as the friends. A count of zero matches no
         // case, so every enemy stays off screen.
-        int x = (HQRequest.CurrentRoom.Enemy1 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy2 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy3 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy4 != null ? 1 : 0);
-        switch (x)
+        int totalEnemies = (HQRequest.CurrentRoom.Enemy1 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy2 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy3 != null ? 1 : 0) + (HQRequest.CurrentRoom.Enemy4 != null ? 1 : 0);
+        switch (totalEnemies)
         {
             case 1:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = InGameArt;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
                 E1_Art.transform.position = new Vector3(E1_Pos.transform.position.x, E1_Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 break;
             case 2:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x, E2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x, E2_2Pos.transform.position.y, 0);
                 break;
             case 3:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
-                StarE3.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
+                StarE3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x, E2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x, E2_2Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
-                E3_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
+                E3_Art.GetComponent<Image>().sprite = artSprite;
                 E3_Art.transform.position = new Vector3(E3_1Pos.transform.position.x, E3_1Pos.transform.position.y, 0);
                 break;
             case 4:
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
-                StarE1.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
-                StarE2.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
-                StarE3.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                InGameArt = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy4.Star + " Star");
-                StarE4.GetComponent<SpriteRenderer>().sprite = InGameArt;
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
-                E1_Art.GetComponent<Image>().sprite = canvasElement;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy1.Star + " Star");
+                StarE1.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy2.Star + " Star");
+                StarE2.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy3.Star + " Star");
+                StarE3.GetComponent<SpriteRenderer>().sprite = starSprite;
+                starSprite = Resources.Load<Sprite>("Stars/" + HQRequest.CurrentRoom.Enemy4.Star + " Star");
+                StarE4.GetComponent<SpriteRenderer>().sprite = starSprite;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy1.Name);
+                E1_Art.GetComponent<Image>().sprite = artSprite;
                 E1_Art.transform.position = new Vector3(E2_1Pos.transform.position.x, E2_1Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
-                E2_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy2.Name);
+                E2_Art.GetComponent<Image>().sprite = artSprite;
                 E2_Art.transform.position = new Vector3(E2_2Pos.transform.position.x, E2_2Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
-                E3_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy3.Name);
+                E3_Art.GetComponent<Image>().sprite = artSprite;
                 E3_Art.transform.position = new Vector3(E4_3Pos.transform.position.x, E4_3Pos.transform.position.y, 0);
-                canvasElement = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy4.Name);
-                E4_Art.GetComponent<Image>().sprite = canvasElement;
+                artSprite = Resources.Load<Sprite>("Enemies/" + HQRequest.CurrentRoom.Enemy4.Name);
+                E4_Art.GetComponent<Image>().sprite = artSprite;
                 E4_Art.transform.position = new Vector3(E4_4Pos.transform.position.x, E4_4Pos.transform.position.y, 0);
                 break;
         }
