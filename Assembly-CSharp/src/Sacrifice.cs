@@ -232,24 +232,24 @@ public class Sacrifice : MonoBehaviour {
             promotee = HQRequest.FRIEND4;
 
         // No fodder chosen means an auto promotion paid in gold rather than a sacrifice.
-        if (SacrificedPerson.tag == "Untagged")
+        if (SacrificedPerson.tag == untaggedTag)
         {
             PromotionInfo info = hqReq.AutoPromoteFriend(promotee);
             RenderInfo(info);
         }
         else
         {
-            string promoted = "";
+            string fodder = "";
             if (SacrificedPerson.tag == "DissF1")
-                promoted = HQRequest.FRIEND1;
+                fodder = HQRequest.FRIEND1;
             else if (SacrificedPerson.tag == "DissF2")
-                promoted = HQRequest.FRIEND2;
+                fodder = HQRequest.FRIEND2;
             else if (SacrificedPerson.tag == "DissF3")
-                promoted = HQRequest.FRIEND3;
+                fodder = HQRequest.FRIEND3;
             else if (SacrificedPerson.tag == "DissF4")
-                promoted = HQRequest.FRIEND4;
+                fodder = HQRequest.FRIEND4;
 
-            PromotionInfo info = hqReq.PromoteFriend(promotee, promoted);
+            PromotionInfo info = hqReq.PromoteFriend(promotee, fodder);
 
             RenderInfo(info);
         }
