@@ -61,19 +61,19 @@ public class LeaderBoard : MonoBehaviour
 
             ConfirmName.onClick.AddListener(SetAccountName);
 
-            LeaderBoardInfo _unifo = hqreq.LeaderBoardInfo();
+            LeaderBoardInfo info = hqreq.LeaderBoardInfo();
 
             RenameAccountButton.onClick.AddListener(RenamePopUp);
 
             // Read before RenderInfo, which uses iapCheck to lock UnAdifier and show Check.
             iapCheck = hqreq.HasIAP();
 
-            RenderInfo(_unifo);
+            RenderInfo(info);
 
             // The away-earnings popup appears only when passive gold is nonzero.
-            if(_unifo.PassiveGold != 0)
+            if(info.PassiveGold != 0)
             {
-                PassiveProg(_unifo.PassiveGold);
+                PassiveProg(info.PassiveGold);
             }
 
             once = true;
@@ -86,9 +86,9 @@ public class LeaderBoard : MonoBehaviour
         // once the account has a name.
         if (NameText.text.Length > 0)
         {
-            LeaderBoardInfo _unifo = hqreq.RenameAccount(NameText.text);
+            LeaderBoardInfo info = hqreq.RenameAccount(NameText.text);
 
-            RenderInfo(_unifo);
+            RenderInfo(info);
         }
     }
 
@@ -98,30 +98,30 @@ public class LeaderBoard : MonoBehaviour
         PDesc.text = "You earned " + HQTextifier.Textify(gold) + "g while you were away.";
     }
 
-    void RenderInfo(LeaderBoardInfo unifo)
+    void RenderInfo(LeaderBoardInfo info)
     {
-        Place1.text = "1. " + unifo.LeaderBoard1.MaxRoom + "-" + unifo.LeaderBoard1.Name;
-        Place2.text = "2. " + unifo.LeaderBoard2.MaxRoom + "-" + unifo.LeaderBoard2.Name;
-        Place3.text = "3. " + unifo.LeaderBoard3.MaxRoom + "-" + unifo.LeaderBoard3.Name;
+        Place1.text = "1. " + info.LeaderBoard1.MaxRoom + "-" + info.LeaderBoard1.Name;
+        Place2.text = "2. " + info.LeaderBoard2.MaxRoom + "-" + info.LeaderBoard2.Name;
+        Place3.text = "3. " + info.LeaderBoard3.MaxRoom + "-" + info.LeaderBoard3.Name;
 
-        GAmount.text = HQTextifier.Textify(unifo.Gold) + "g";
+        GAmount.text = HQTextifier.Textify(info.Gold) + "g";
 
         // With no top squad, both squad texts keep their current contents.
-        if (unifo.TopSquad != null)
+        if (info.TopSquad != null)
         {
-            TopSquad.text = "" + unifo.TopSquad.Name;
-            TopSquad2.text = "Room: " + unifo.TopSquad.MaxRoom;
+            TopSquad.text = "" + info.TopSquad.Name;
+            TopSquad2.text = "Room: " + info.TopSquad.MaxRoom;
         }
 
         // A null name means the account has no name yet, so renaming stays enabled.
-        if(unifo.LeaderBoardYou.Name != null)
+        if(info.LeaderBoardYou.Name != null)
         {
             RenameAccountButton.interactable = false;
-            You.text = "" + unifo.LeaderBoardYou.MaxRoom + "-" + unifo.LeaderBoardYou.Name;
+            You.text = "" + info.LeaderBoardYou.MaxRoom + "-" + info.LeaderBoardYou.Name;
 
             // A slot counts as the player only when both name and room match. Each top-three place
             // reports ACHIEVEMENT_ID_1 plus the one for that place, and the results are ignored.
-            if (unifo.LeaderBoard1.Name == unifo.LeaderBoardYou.Name && unifo.LeaderBoard1.MaxRoom == unifo.LeaderBoardYou.MaxRoom)
+            if (info.LeaderBoard1.Name == info.LeaderBoardYou.Name && info.LeaderBoard1.MaxRoom == info.LeaderBoardYou.MaxRoom)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_1", 100, (bool success) => {
                 });
@@ -129,7 +129,7 @@ public class LeaderBoard : MonoBehaviour
                 });
             }
 
-            if (unifo.LeaderBoard2.Name == unifo.LeaderBoardYou.Name && unifo.LeaderBoard2.MaxRoom == unifo.LeaderBoardYou.MaxRoom)
+            if (info.LeaderBoard2.Name == info.LeaderBoardYou.Name && info.LeaderBoard2.MaxRoom == info.LeaderBoardYou.MaxRoom)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_1", 100, (bool success) => {
                 });
@@ -137,7 +137,7 @@ public class LeaderBoard : MonoBehaviour
                 });
             }
 
-            if (unifo.LeaderBoard3.Name == unifo.LeaderBoardYou.Name && unifo.LeaderBoard3.MaxRoom == unifo.LeaderBoardYou.MaxRoom)
+            if (info.LeaderBoard3.Name == info.LeaderBoardYou.Name && info.LeaderBoard3.MaxRoom == info.LeaderBoardYou.MaxRoom)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_1", 100, (bool success) => {
                 });

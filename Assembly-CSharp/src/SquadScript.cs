@@ -139,12 +139,12 @@ public class SquadScript : MonoBehaviour
 		Updater(info);
 	}
 
-	void DASHreturner(SquadInfo memfo)
+	void DASHreturner(SquadInfo squinfo)
 	{
-		Dmg.text = ""+ HQTextifier.Textify(memfo.SquadDmg);
-		Arm.text = "" + HQTextifier.Textify(memfo.SquadArm);
-		Sft.text = "" + HQTextifier.Textify(memfo.SquadSwft);
-		Hth.text = "" + HQTextifier.Textify(memfo.SquadHealth);
+		Dmg.text = ""+ HQTextifier.Textify(squinfo.SquadDmg);
+		Arm.text = "" + HQTextifier.Textify(squinfo.SquadArm);
+		Sft.text = "" + HQTextifier.Textify(squinfo.SquadSwft);
+		Hth.text = "" + HQTextifier.Textify(squinfo.SquadHealth);
 	}
 
 	/// <summary>

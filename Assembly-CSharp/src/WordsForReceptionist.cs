@@ -25,10 +25,10 @@ public class WordsForReceptionist : MonoBehaviour {
 
 		//check to see if you have enough gold to make a call to summon a player
 		// if you do, send it to Buddy Bench!
-		BuddyBenchInfo bnftest = hqreq.GetBuddyBenchInfo ();
+		BuddyBenchInfo benchcheck = hqreq.GetBuddyBenchInfo ();
 		// LoadScene only takes effect later, so Start returns here: no treehouse check and no free
 		// summon follow.
-		if (bnftest.Gold >= bnftest.GoldToSummon) {
+		if (benchcheck.Gold >= benchcheck.GoldToSummon) {
 			SceneManager.LoadScene ("BuddyBench");
 			return;
 		}
@@ -42,9 +42,9 @@ public class WordsForReceptionist : MonoBehaviour {
 
 			SceneManager.LoadScene ("TreeHouse");
 		} else {
-			bnftest = hqreq.FreeSummon ();
+			benchcheck = hqreq.FreeSummon ();
 			// The dialogue plays only if the summon actually filled Friend1.
-			if (bnftest.Friend1 != null) {
+			if (benchcheck.Friend1 != null) {
 				
 				StartCoroutine (WordSwitch ());
 			}
